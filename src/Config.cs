@@ -1,14 +1,4 @@
 using System.Runtime.InteropServices;
-using AppCommon.Common;
-using GLDataController.Controller.DataController;
-using GLDataController.Controller.SettingController;
-using AppCommon;
-using GLPro.Dto.Keys;
-using AppCommon.SessionManager;
-using GLPro.Dto.Input;
-using AppCommon.DataController;
-using RFExtractor;
-using GLDataController.Controller.BarcodeController;
 
 namespace DllExport
 {

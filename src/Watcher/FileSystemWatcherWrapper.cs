@@ -62,6 +62,8 @@ namespace DllExport.Watcher
 
     }
 
+    public delegate void MonitorCallBack(WatcherChangeTypes changeType, string fullPath);
+
     public class MonitorEventArgs : EventArgs
     {
         #region [ Properties ]
