@@ -188,7 +188,9 @@ namespace DllExport.Watcher
             }
             finally
             {
-                watcher.EnableRaisingEvents = true;
+                // A handler may have stopped the watch, which leaves no watcher to resume.
+                if (watcher != null)
+                    watcher.EnableRaisingEvents = true;
             }
         }
 

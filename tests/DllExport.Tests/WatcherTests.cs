@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using DllExport.Watcher;
@@ -97,6 +98,24 @@ namespace DllExport.Tests
         }
 
         [Fact]
+        public void DocumentWatchCanBeStoppedFromItsChangedHandler()
+        {
+            var synchronizer = new CountingSynchronizer();
+            var changed = new ManualResetEventSlim();
+            using (var watch = new FileWatch(MakeDocument()))
+            {
+                watch.Changed += (sender, e) => { watch.Stop(); changed.Set(); };
+                watch.OpenAndWatchOld(synchronizer);
+                Thread.Sleep(500);
+                File.AppendAllText(watch.Path, "# saved\n");
+                Assert.True(changed.Wait(5000));
+                Thread.Sleep(200);
+                Assert.Null(synchronizer.Error);
+                Assert.False(watch.IsOpened);
+            }
+        }
+
+        [Fact]
         public void DocumentInAMissingFolderThrows()
         {
             using (var watch = new FileWatch(Path.Combine(folder, "missing", "doc.sh")))
@@ -111,6 +130,8 @@ namespace DllExport.Tests
             int calls;
 
             public int Calls { get { return calls; } }
+
+            public Exception Error { get; private set; }
 
             public bool InvokeRequired { get { return true; } }
 
@@ -127,7 +148,15 @@ namespace DllExport.Tests
             public object Invoke(Delegate method, object[] args)
             {
                 Interlocked.Increment(ref calls);
-                return method.DynamicInvoke(args);
+                try
+                {
+                    return method.DynamicInvoke(args);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Error = e.InnerException;
+                    return null;
+                }
             }
         }
     }
