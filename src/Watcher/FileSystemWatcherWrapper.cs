@@ -12,6 +12,8 @@ namespace DllExport.Watcher
         static readonly SortedDictionary<int, FileSystemWatcher> monitors = new SortedDictionary<int, FileSystemWatcher>();
         static readonly Dictionary<FileSystemWatcher, MonitorCallBack> callbacks = new Dictionary<FileSystemWatcher, MonitorCallBack>();
         static int lastMonitorHandle;
+        // Guards the dictionaries and the handle counter, which change events read on pool threads.
+        static readonly object syncRoot = new object();
 
         #endregion
 
@@ -23,25 +25,31 @@ namespace DllExport.Watcher
         /// </summary>
         public static int StartMonitorFolderClassic(String folderPath, MonitorCallBack callback)
         {
-            int monitorHandle = ++lastMonitorHandle;
-            FileSystemWatcher watcher = new FileSystemWatcher(folderPath);
-            // Only Changed is subscribed, so creations, deletions and renames in the folder are
-            // not reported.
-            monitors[monitorHandle] = watcher;
-            callbacks[watcher] = callback;
-            watcher.Changed += MonitorOnChanged;
-            watcher.EnableRaisingEvents = true;
-            return monitorHandle;
+            lock (syncRoot)
+            {
+                int monitorHandle = ++lastMonitorHandle;
+                FileSystemWatcher watcher = new FileSystemWatcher(folderPath);
+                // Only Changed is subscribed, so creations, deletions and renames in the folder are
+                // not reported.
+                monitors[monitorHandle] = watcher;
+                callbacks[watcher] = callback;
+                watcher.Changed += MonitorOnChanged;
+                watcher.EnableRaisingEvents = true;
+                return monitorHandle;
+            }
         }
 
         public static void StopMonitorFolder(Int32 monitorHandle)
         {
             FileSystemWatcher watcher;
-            // Unknown or already stopped handles are ignored, so stopping twice does nothing.
-            if (!monitors.TryGetValue(monitorHandle, out watcher))
-                return;
-            monitors.Remove(monitorHandle);
-            callbacks.Remove(watcher);
+            lock (syncRoot)
+            {
+                // Unknown or already stopped handles are ignored, so stopping twice does nothing.
+                if (!monitors.TryGetValue(monitorHandle, out watcher))
+                    return;
+                monitors.Remove(monitorHandle);
+                callbacks.Remove(watcher);
+            }
             // Raising is turned off before disposal so no callback fires for a watcher that has
             // just been removed.
             watcher.EnableRaisingEvents = false;
@@ -51,10 +59,13 @@ namespace DllExport.Watcher
         static void MonitorOnChanged(Object sender, FileSystemEventArgs fileSystemEventArgs)
         {
             MonitorCallBack callback;
-            // Events from a watcher whose handle has been stopped find no callback and are
-            // dropped.
-            if (!callbacks.TryGetValue(sender as FileSystemWatcher, out callback))
-                return;
+            lock (syncRoot)
+            {
+                // Events from a watcher whose handle has been stopped find no callback and are
+                // dropped.
+                if (!callbacks.TryGetValue(sender as FileSystemWatcher, out callback))
+                    return;
+            }
             callback(fileSystemEventArgs.ChangeType, fileSystemEventArgs.FullPath);
         }
 
