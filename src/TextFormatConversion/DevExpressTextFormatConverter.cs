@@ -145,6 +145,7 @@ namespace DllExport.TextFormatConversion
 
             lock (richEditLock.Value)
             {
+                Document.BeginUpdate();
                 try
                 {
                     Document.RtfText = input;
@@ -176,6 +177,7 @@ namespace DllExport.TextFormatConversion
 
             lock (richEditLock.Value)
             {
+                Document.BeginUpdate();
                 try
                 {
                     Document.RtfText = input;
