@@ -50,7 +50,7 @@ namespace DllExport.Common
                         {
                             for (int i = 0; i < delegates.Length; i++)
                             {
-                                if (delegates[i] == value)
+                                if (delegates[i].Equals(value))
                                 {
                                     return;
                                 }
@@ -73,7 +73,7 @@ namespace DllExport.Common
                         {
                             for (int i = 0; i < delegates.Length; i++)
                             {
-                                if (delegates[i] == value)
+                                if (delegates[i].Equals(value))
                                 {
                                     getOptionsFontEventHandler -= value;
                                 }
@@ -90,9 +90,10 @@ namespace DllExport.Common
         /// </summary>
         internal static void GetOptionsDefaultFont(object sender, GetOptionsFontEventArgs e)
         {
-            if (getOptionsFontEventHandler != null)
+            var handler = getOptionsFontEventHandler;
+            if (handler != null)
             {
-                getOptionsFontEventHandler(sender, e);
+                handler(sender, e);
             }            
 		}
     }	
