@@ -1,5 +1,3 @@
-using DllExport;
-
 namespace DllExport
 {
     public static class TestOld
